@@ -150,6 +150,7 @@ namespace IxlaDex
                 if (System.IO.Directory.Exists(sdPath))
                 {
                     string[] dirs = System.IO.Directory.GetDirectories(sdPath);
+                    Array.Sort(dirs);  // oldest first, by their dated names
                     int length = dirs.Length - 7;
 
                     for (int index = 0; index < length; index++)

@@ -3,6 +3,7 @@ using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
+using System.Linq;
 
 
 
@@ -11,7 +12,6 @@ namespace IxlaDex
 {
 	public partial class Form1 : Form
 	{
-		ToolType 	m_toolType;
 		
 		private void init_tabPage_flash()
 		{
@@ -302,8 +302,6 @@ namespace IxlaDex
 				showCopyMapResult(false);
 			}
 		}
-		private string m_comm_port = "";
-		private string m_comm_baud = "";
 		
 		private bool restoreComPortSetting()
 		{
@@ -459,7 +457,6 @@ namespace IxlaDex
 			}
 		}
 
-		private string m_downloadMapUri = "";
 		private string downloadMap(string uri, string model){
 			m_result	= false;
 			
@@ -910,6 +907,119 @@ namespace IxlaDex
 			
 			
 			this.Cursor 	= Cursors.Default;
+		}
+
+		void getKeyThreadFunc(object sc)
+		{
+			string oneH = "";
+			string pkgRoot = Utility.Instance.getPkgRootPath() + "\\" + m_sd.getModel();
+			if( Utility.Instance.oneHModels().Split(',').Contains(m_sd.getModel()) && Directory.Exists(pkgRoot) ){
+				oneH = Utility.Instance.getOneH(Utility.Instance.getFilePath(pkgRoot, "package.lst"));
+			}
+			
+			int ret = m_web.getKey(m_server, m_sd.getModel(), m_sd.getDeviceId(), (string)sc, oneH, ref m_errorNo);
+			
+			Action action = () => {
+				showGetKeyResult(ret);
+			};
+			this.BeginInvoke(action);
+		}
+		
+		// A key (in the key folder, Web.getKeyFile) goes on to the copy; a refusal is shown and the page stays.
+		private void showGetKeyResult(int ret)
+		{
+			if( ret > 0 ){
+				tabControl1.SelectedIndex = copyMapToSD() ? 4 : 6;
+			}else{
+				new MsgDialog("Warning", Tr.Instance.text(m_errorNo < 0 ? "TR_NetworkError" : "TR_SC_Incorrect"), 0){
+					Owner = this
+				}.ShowDialog();
+			}
+		}
+		
+		void keyPage_buySCIDBtn_Click(object sender, EventArgs e)
+		{
+			buyOnline(m_server, m_sd.getModel(), m_sd.getDeviceId(), m_web.getMapVersion(), m_web.getModelPrice());
+		}
+		
+		void copyPage_updateFinishBtn_Click(object sender, EventArgs e)
+		{
+			Close();
+		}
+		
+		void button_failedPage_close_Click(object sender, EventArgs e)
+		{
+			Close();
+		}
+		
+		void button_failedPage_tryAgain_Click(object sender, EventArgs e)
+		{
+			tabControl1.SelectedIndex = 0;
+		}
+		
+		// The card that the SD page names is the one m_sd reads; Start follows the card in and out.
+		void timer_sd_detect_Tick(object sender, EventArgs e)
+		{
+			string drive = FlashPage_SDSelect.Text.Trim();
+			bool present = drive.Length > 0 && Directory.Exists(drive);
+			m_sd.setDrive(present ? drive : "");
+			FlashPage_SDSelectStart.Enabled = present;
+			if( !present ){
+				FlashPage_Next.Enabled = false;
+			}
+		}
+		
+		void comboBox_lang_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			string[] dicts = { "english.dict", "persian.dict", "taiwan.dict" };
+			Tr.Instance.setLang(dicts[comboBox_lang.SelectedIndex]);
+			Utility.Instance.setCookie("LANG", comboBox_lang.SelectedIndex.ToString());
+			updateUI_Welcome();
+		}
+		
+		void Flash2_button_browse_Click(object sender, EventArgs e)
+		{
+			FolderBrowserDialog fileDialog = new FolderBrowserDialog();
+			if( fileDialog.ShowDialog() == DialogResult.OK ){
+				Flash2Page_SDSelect.Text = fileDialog.SelectedPath;
+			}
+		}
+		
+		void Flash2_button_next_Click(object sender, EventArgs e)
+		{
+			string deviceId = Flash2Page_deviceId.Text.Trim();
+			if( !Utility.Instance.checkDeviceIdFormat(deviceId) ){
+				new MsgDialog("Warning", "Incorrect device id: " + deviceId, 0){
+					Owner = this
+				}.ShowDialog();
+				return;
+			}
+			
+			m_sd.setDrive(Flash2Page_SDSelect.Text.Trim());
+			m_sd.setModel(Flash2Page_comboBox_model.Text);
+			m_sd.setDeviceId(deviceId);
+			
+			new Thread(dlMapThreadFunc).Start();
+		}
+		
+		void Flash2_button_help_Click(object sender, EventArgs e)
+		{
+			openInBrowser(Utility.Instance.getVideoLink());
+		}
+		
+		void welcomePage_FaeMailLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			openInBrowser("mailto:" + welcomePage_FaeMailLink.Text);
+		}
+		
+		// opens the address in the default browser, as BuyOnlineForm opens its page
+		private void openInBrowser(string url)
+		{
+			try{
+				System.Diagnostics.Process.Start(Utility.Instance.GetDefaultBrowserPath(), url);
+			}catch(Exception ex){
+				MessageBox.Show("Unable to open " + url + Environment.NewLine + ex.Message);
+			}
 		}
 	}
 }

@@ -1,5 +1,29 @@
 namespace IxlaDex
 {
+    public class DataAvailableEventArgs : System.EventArgs
+    {
+    }
+
+    public class ExtractionProgressEventArgs : System.EventArgs
+    {
+    }
+
+    public class MissingVolumeEventArgs : System.EventArgs
+    {
+    }
+
+    public class NewFileEventArgs : System.EventArgs
+    {
+    }
+
+    public class NewVolumeEventArgs : System.EventArgs
+    {
+    }
+
+    public class PasswordRequiredEventArgs : System.EventArgs
+    {
+    }
+
     public delegate void DataAvailableHandler(object sender, DataAvailableEventArgs e);
 
     public delegate void ExtractionProgressHandler(object sender, ExtractionProgressEventArgs e);

@@ -337,7 +337,7 @@ namespace IxlaDex {
                 bytesSize = dataStream.Read(buffer, 0, buffer.Length);
                 m_downloadedLength += bytesSize;
 
-                DriveInfo dInfo = new DriveInfo("C:\\");
+                DriveInfo dInfo = new DriveInfo(Path.GetPathRoot(Path.GetFullPath(m_downloadPath)));
                 Double freeDiskSpace = dInfo.AvailableFreeSpace;
                 if (m_downloadedLength <= freeDiskSpace) {
                     if (bytesSize > 0) {
@@ -450,7 +450,7 @@ namespace IxlaDex {
                     bytesSize = m_webReader.Read(buffer, 0, buffer.Length);
                     m_downloadedLength += bytesSize;
 
-                    DriveInfo dInfo = new DriveInfo("C:\\");
+                    DriveInfo dInfo = new DriveInfo(Path.GetPathRoot(Path.GetFullPath(m_downloadPath)));
                     Double freeDiskSpace = dInfo.AvailableFreeSpace;
                     if (m_downloadedLength <= freeDiskSpace) {
                         if (bytesSize > 0) {

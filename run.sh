@@ -1,0 +1,45 @@
+#!/usr/bin/env bash
+# ./run.sh start : build, then start IxlaDex with its stand-ins (server, browser, auto_update.exe)
+# ./run.sh test  : build, then run all the tests
+set -euo pipefail
+cd "$(dirname "$0")"
+ROOT=$PWD
+export IXLADEX_PORT=${IXLADEX_PORT:-8931}
+export MONO_IOMAP=all
+export http_proxy=http://127.0.0.1:$IXLADEX_PORT
+export no_proxy=
+
+build() {  # $1: the folder IxlaDex.exe runs from
+    dotnet build -nologo -v q "$2" >/dev/null
+    gcc -shared -fPIC -O2 -o "$1/libkernel32.so" stubs/kernel32.c
+    cp stubs/auto_update.exe "$1/"
+    bash stubs/register-browser.sh
+}
+
+with_display() {
+    if [ -z "${DISPLAY:-}" ]; then xvfb-run -a -s "-screen 0 1280x1024x24" "$@"; else "$@"; fi
+}
+
+case "${1:-start}" in
+start)
+    OUT=$ROOT/src/bin/Debug/net48
+    build "$OUT" src/IxlaDex.csproj
+    python3 stubs/server.py --port "$IXLADEX_PORT" & SERVER=$!
+    trap 'kill $SERVER' EXIT
+    cd "$OUT"
+    with_display mono IxlaDex.exe
+    ;;
+test)
+    OUT=$ROOT/tests/IxlaDex.Tests/bin/Debug/net48
+    build "$OUT" tests/IxlaDex.Tests/IxlaDex.Tests.csproj
+    cp -r ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/. "$OUT/"
+    cd "$OUT"
+    set +e
+    with_display mono xunit.console.exe IxlaDex.Tests.dll -noappdomain -parallel none | tee test.out
+    rc=${PIPESTATUS[0]}
+    set -e
+    sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' test.out |
+        { read -r total errors failed skipped && echo "$((total - failed - skipped)) passed, $((failed + errors)) failed"; }
+    exit "$rc"
+    ;;
+esac
