@@ -513,8 +513,7 @@ namespace IxlaDex
 				
 				// The folder holding package.lst becomes the source, e.g. "P\M\X\package.lst"
 				// gives "P\M\X".
-				int index 		= files[0].LastIndexOf("\\");
-				src				= files[0].Substring(0, index);
+				src				= Path.GetDirectoryName(files[0]);
 				
 				bool 	keepOldFile = false;
 				string 	dst			= m_sd.getDrive() + "Polnav6";
