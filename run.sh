@@ -10,14 +10,23 @@ export http_proxy=http://127.0.0.1:$IXLADEX_PORT
 export no_proxy=
 
 build() {  # $1: the folder IxlaDex.exe runs from
-    dotnet build -nologo -v q "$2" >/dev/null
+    dotnet build -nologo -v q "$2"
     gcc -shared -fPIC -O2 -o "$1/libkernel32.so" stubs/kernel32.c
     cp stubs/auto_update.exe "$1/"
     bash stubs/register-browser.sh
 }
 
-with_display() {
-    if [ -z "${DISPLAY:-}" ]; then xvfb-run -a -s "-screen 0 1280x1024x24" "$@"; else "$@"; fi
+with_display() {  # a virtual display (Xvfb) when there is none
+    if [ -z "${DISPLAY:-}" ]; then
+        local n=90
+        while [ -e /tmp/.X11-unix/X$n ] || [ -e /tmp/.X$n-lock ]; do n=$((n + 1)); done
+        Xvfb :$n -screen 0 1280x1024x24 -nolisten tcp -ac >/dev/null 2>&1 & local xvfb=$!
+        for _ in $(seq 100); do [ -e /tmp/.X11-unix/X$n ] && break; sleep 0.1; done
+        DISPLAY=:$n "$@" || { local rc=$?; kill $xvfb; return $rc; }
+        kill $xvfb
+    else
+        "$@"
+    fi
 }
 
 case "${1:-start}" in
@@ -35,8 +44,9 @@ test)
     cp -r ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/. "$OUT/"
     cd "$OUT"
     set +e
-    with_display mono xunit.console.exe IxlaDex.Tests.dll -noappdomain -parallel none | tee test.out
-    rc=${PIPESTATUS[0]}
+    with_display mono xunit.console.exe IxlaDex.Tests.dll -noappdomain -parallel none >test.out 2>&1
+    rc=$?
+    cat test.out
     set -e
     sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' test.out |
         { read -r total errors failed skipped && echo "$((total - failed - skipped)) passed, $((failed + errors)) failed"; }

@@ -114,23 +114,6 @@ def parse_query(q):
     return out
 
 
-def ini_value(path, section, key):
-    sec = None
-    try:
-        with open(path, encoding="utf-8", errors="replace") as f:
-            for line in f:
-                line = line.strip()
-                if line.startswith("[") and line.endswith("]"):
-                    sec = line[1:-1].strip().lower()
-                elif sec == section.lower() and "=" in line:
-                    k, v = line.split("=", 1)
-                    if k.strip().lower() == key.lower():
-                        return v.strip()
-    except OSError:
-        pass
-    return ""
-
-
 class Handler(BaseHTTPRequestHandler):
     protocol_version = "HTTP/1.1"
     server_version = "MapServiceStandIn/1.0"
@@ -214,7 +197,7 @@ class Handler(BaseHTTPRequestHandler):
             if m and m.group(1) in self.server.cat.models:
                 return self.send(200, self.server.cat.package_list(m.group(1)))
             m = re.fullmatch(r"/fixture/([^/]+)/(System|Config)\.ini", path)
-            if m and m.group(1) == ini_value(self.server.opts.config, "SYSTEM", "tool_location"):
+            if m:
                 if m.group(2) == "System":
                     return self.send(200, f"[INFO]\ntool_version={self.server.opts.tool_version}\n")
                 with open(self.server.opts.config, "rb") as f:

@@ -177,7 +177,7 @@ public abstract class FormTest : IDisposable
         Stopwatch w = Stopwatch.StartNew();
         while (!done())
         {
-            Assert.True(w.ElapsedMilliseconds < ms, "timed out");
+            Assert.True(w.ElapsedMilliseconds < ms, "timed out; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)));
             Application.DoEvents();
             Thread.Sleep(20);
         }
@@ -198,10 +198,10 @@ public abstract class FormTest : IDisposable
     // private members of the program, reached as its own handlers reach them
     protected object Call(string method, params object[] args)
     {
-        return Call(form, method, args);
+        return CallOn(form, method, args);
     }
 
-    protected static object Call(object target, string method, params object[] args)
+    protected static object CallOn(object target, string method, params object[] args)
     {
         MethodInfo m = target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
         try { return m.Invoke(target, args); }
@@ -236,7 +236,7 @@ public abstract class FormTest : IDisposable
     // a member of m_sd, the card
     protected object Sd(string method, params object[] args)
     {
-        return Call(Get<object>("m_sd"), method, args);
+        return CallOn(Get<object>("m_sd"), method, args);
     }
 
     protected void SetSetting(string file, string section, string key, string value)
