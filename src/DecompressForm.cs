@@ -41,6 +41,7 @@ namespace IxlaDex
                 }
                 Directory.Delete(m_folder, true);
             }
+            Directory.CreateDirectory(m_folder);
             byte[] magic = new byte[4];
             using (FileStream fs = File.OpenRead(m_file))
             {

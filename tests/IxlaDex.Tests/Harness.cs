@@ -112,6 +112,7 @@ public abstract class FormTest : IDisposable
     // Form1 as Program.Main builds it, shown, once its start-up check (the Loading box) is over
     protected Form1 Open()
     {
+        lock (seen) seen.Clear();
         form = new Form1();
         form.Show();
         Pump(() => !form.IsHandleCreated || Seen<Loading>() && !Application.OpenForms.OfType<Loading>().Any(), 30000);
@@ -141,16 +142,23 @@ public abstract class FormTest : IDisposable
                     continue;
                 }
                 handled.Add(f);
-                f.BeginInvoke(new Action(() =>
+                try
                 {
-                    if (!message)
+                    f.BeginInvoke(new Action(() =>
                     {
-                        onForm(f);
-                        return;
-                    }
-                    lock (messages) messages.Add(TextOf(f));
-                    f.Close();
-                }));
+                        if (!message)
+                        {
+                            onForm(f);
+                            return;
+                        }
+                        lock (messages) messages.Add(TextOf(f));
+                        f.Close();
+                    }));
+                }
+                catch (InvalidOperationException)
+                {
+                    // closed meanwhile
+                }
             }
             Thread.Sleep(50);
         }
