@@ -20,8 +20,21 @@ with_display() {  # a virtual display (Xvfb) when there is none
     if [ -z "${DISPLAY:-}" ]; then
         local n=90
         while [ -e /tmp/.X11-unix/X$n ] || [ -e /tmp/.X$n-lock ]; do n=$((n + 1)); done
-        Xvfb :$n -screen 0 1280x1024x24 -nolisten tcp -ac >/dev/null 2>&1 & local xvfb=$!
-        for _ in $(seq 100); do [ -e /tmp/.X11-unix/X$n ] && break; sleep 0.1; done
+        Xvfb :$n -screen 0 1280x1024x24 -nolisten tcp -ac >xvfb.log 2>&1 & local xvfb=$!
+        python3 - $n <<'PY' || { echo "Xvfb :$n did not start" >&2; cat xvfb.log >&2; }
+import socket, sys, time  # wait until the X server accepts a client
+for _ in range(200):
+    try:
+        s = socket.socket(socket.AF_UNIX)
+        s.connect("/tmp/.X11-unix/X" + sys.argv[1])
+        s.sendall(b"l\0\x0b\0\0\0\0\0\0\0\0\0")
+        if s.recv(1) == b"\x01":
+            sys.exit(0)
+    except OSError:
+        pass
+    time.sleep(0.1)
+sys.exit(1)
+PY
         DISPLAY=:$n "$@" || { local rc=$?; kill $xvfb; return $rc; }
         kill $xvfb
     else
@@ -33,7 +46,7 @@ case "${1:-start}" in
 start)
     OUT=$ROOT/src/bin/Debug/net48
     build "$OUT" src/IxlaDex.csproj
-    python3 stubs/server.py --port "$IXLADEX_PORT" & SERVER=$!
+    python3 stubs/server.py --port "$IXLADEX_PORT" ${IXLADEX_SERVER_ARGS:-} & SERVER=$!
     trap 'kill $SERVER' EXIT
     cd "$OUT"
     with_display mono IxlaDex.exe

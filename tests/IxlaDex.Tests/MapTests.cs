@@ -40,9 +40,12 @@ public class MapTests : FormTest
         Assert.Equal("", Messages);
     }
 
-    [Fact]
-    public void MapOutOfDate_RemovableCard_BacksUpThenReplacesTheMap()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void MapOutOfDate_RemovableCard_BacksUpThenReplacesTheMap(bool fullBackup)
     {
+        SetSetting("Config.ini", "WINCE_SD", "full_sd_backup", fullBackup ? "1" : "0");
         string id = Card("removable");
         Directory.CreateDirectory(Path.Combine(card, "Polnav_gis", "MyData"));
         File.WriteAllText(Path.Combine(card, "Polnav_gis", "MyData", "fav.txt"), "home");
@@ -56,7 +59,11 @@ public class MapTests : FormTest
         {
             Assert.True(File.Exists(Path.Combine(saved, f)), f);
         }
+        Assert.Equal(fullBackup, File.Exists(Path.Combine(saved, "Map", "TWN.dat")));
         Assert.Equal(File.ReadAllText(Served("RM900", "Polnav_gis/Map/TWN.dat")), Read(Path.Combine(card, "Polnav_gis", "Map", "TWN.dat")));
+        // the device's GPS port survives the new map's Preference.ini
+        Assert.Contains("GPS_ComPort_Port=COM2", Read(Path.Combine(card, "Polnav_gis", "Config", "Preference.ini")));
+        Assert.Contains("GPS_ComPort_Baud=9600", Read(Path.Combine(card, "Polnav_gis", "Default", "Preference.ini")));
         Assert.True(File.Exists(Path.Combine(card, "Polnav_gis", "Map", "SGP.dat")));
         Assert.True(File.Exists(Path.Combine(card, "Polnav_gis", "Map", id + ".key")));
         Assert.True(File.Exists(Path.Combine(card, "Polnav_gis", "MyData", "fav.txt")));

@@ -119,6 +119,18 @@ public class SdTests : FormTest
     }
 
     [Fact]
+    public void MapStatus_ServerStopped_ShowsTheNetworkErrorAndTheFailedPage()
+    {
+        Card("carpc");
+        Open();
+        OnSdPage();
+        StopServer();
+        Call("CheckSdMapStatus");
+        Assert.Contains(Tr_("TR_NetworkError"), Messages);
+        Assert.Equal(6, Tab);
+    }
+
+    [Fact]
     public void MapStatus_CardWithoutDeviceInfo_HighlightsTheFirstPanel()
     {
         Card("tagged");
