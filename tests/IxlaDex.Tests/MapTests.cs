@@ -210,7 +210,7 @@ public class MapTests : FormTest
         Call("init_tabPage_copy");
         Assert.StartsWith(Tr_("TR_FAILED"), Finish);
         Assert.Contains("device_id=" + id, Read(Path.Combine(App, "recover.txt")));
-        Assert.Contains(Path.Combine(".\\pkg", "RM900").Replace('/', '\\'), Read(Path.Combine(App, "recover.txt")));
+        Assert.Contains(".\\pkg\\RM900", Read(Path.Combine(App, "recover.txt")));
     }
 
     [Fact]
