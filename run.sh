@@ -6,8 +6,7 @@ cd "$(dirname "$0")"
 ROOT=$PWD
 export IXLADEX_PORT=${IXLADEX_PORT:-8931}
 export MONO_IOMAP=all
-export http_proxy=http://127.0.0.1:$IXLADEX_PORT
-export no_proxy=
+PROXY=(env http_proxy=http://127.0.0.1:$IXLADEX_PORT no_proxy=)  # the mono runs alone: the build's restore keeps its own
 
 build() {  # $1: the folder IxlaDex.exe runs from
     dotnet build -nologo -v q "$2"
@@ -49,7 +48,7 @@ start)
     python3 stubs/server.py --port "$IXLADEX_PORT" ${IXLADEX_SERVER_ARGS:-} & SERVER=$!
     trap 'kill $SERVER' EXIT
     cd "$OUT"
-    with_display mono IxlaDex.exe
+    with_display "${PROXY[@]}" mono IxlaDex.exe
     ;;
 test)
     OUT=$ROOT/tests/IxlaDex.Tests/bin/Debug/net48
@@ -57,7 +56,7 @@ test)
     cp -r ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/. "$OUT/"
     cd "$OUT"
     set +e
-    with_display mono xunit.console.exe IxlaDex.Tests.dll -noappdomain -parallel none >test.out 2>&1
+    with_display "${PROXY[@]}" mono xunit.console.exe IxlaDex.Tests.dll -noappdomain -parallel none >test.out 2>&1
     rc=$?
     cat test.out
     set -e

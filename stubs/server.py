@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 """Stand-in for the vendor's web service (map server, tool server, licence server, shop).
 
-Serves, on 127.0.0.1 only, the requests of /tmp/spec.md, plain or proxied
+Serves, on 127.0.0.1 only, the calls that src/web.cs makes, plain or proxied
 ("GET http://host/path?q HTTP/1.1"); every answer comes from the catalogue in
 stubs/data/ (models.json and maps/<MODEL>/).  The licence server always refuses.
 CONNECT is refused at once, so an https server looks unreachable.
