@@ -754,7 +754,7 @@ namespace IxlaDex
                     {
                         using (System.IO.StreamReader sr = new System.IO.StreamReader(dl_file))
                         {
-                            msg = sr.ReadLine();
+                            msg = sr.ReadLine() ?? "";
                         }
                     }
                     catch (System.Exception)

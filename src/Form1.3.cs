@@ -147,15 +147,14 @@ namespace IxlaDex
 		   // and the model and device id. A write failure is only shown, never rethrown.
 		   string path = System.Windows.Forms.Application.StartupPath + "\\recover.txt";
 		   try {
-		          FileStream stream = new FileStream(path, FileMode.Append, FileAccess.Write);
-		          StreamWriter sw = new StreamWriter(stream);
-		          String s = "[ " + DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + " ]";
-		          sw.WriteLine(s);
-		          sw.WriteLine("Device Information: model="+m_sd.getModel()+", device_id="+m_sd.getDeviceId());
-		          
-		          sw.WriteLine(content);
-		          sw.Close();
-		          stream.Close();
+		          using (FileStream stream = new FileStream(path, FileMode.Append, FileAccess.Write))
+		          using (StreamWriter sw = new StreamWriter(stream)) {
+		             String s = "[ " + DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + " ]";
+		             sw.WriteLine(s);
+		             sw.WriteLine("Device Information: model="+m_sd.getModel()+", device_id="+m_sd.getDeviceId());
+		             
+		             sw.WriteLine(content);
+		          }
 
 		       } catch (Exception ex) {
 		          MessageBox.Show("writeRescue(), " + ex.ToString());
@@ -288,9 +287,7 @@ namespace IxlaDex
 					} else {
 						File.Copy(keyFile, m_sd.getPolnavRoot() +"\\Map\\" + m_sd.getDeviceId() + ".key", true);
 						
-						restoreComPortSetting();
-						
-						showCopyMapResult(true);
+						showCopyMapResult(restoreComPortSetting());
 					}
 				} catch(Exception ex) {
 					Log.Instance().writeLog("final4Removable(), exception msg="+ex.ToString(), Log_Status.Fail);
@@ -597,7 +594,7 @@ namespace IxlaDex
 			return m_result;
 		}
 
-		private void backupSD(){
+		private bool backupSD(){
 			
 			// The GPS port and baud must be read here, before any copy touches the device, because
 			// restoreComPortSetting writes these saved values back after the new map and key are
@@ -610,7 +607,10 @@ namespace IxlaDex
                
 				string backupPath = m_sd.getBackupPath();
 				
-				this.CopyForm(m_sd.getDrive(), backupPath, "Backup SD ....", false);
+				if( !this.CopyForm(m_sd.getDrive(), backupPath, "Backup SD ....", false) ){
+					Log.Instance().writeLog("backupSD(full), src:"+m_sd.getDrive()+", dst="+backupPath+" (failed)", Log_Status.Fail);
+					return false;
+				}
 					
 				Log.Instance().writeLog("backupSD(full), src:"+m_sd.getDrive()+", dst="+backupPath+" (done)", Log_Status.Info);
 			}else{
@@ -628,9 +628,9 @@ namespace IxlaDex
 					}
 					
 					// The key is backed up only when present. The pinfo copy is unconditional, so
-					// a missing pinfo throws and ends the mydata backup at that step.
+					// a missing pinfo throws and ends the mydata backup, and the update, at that step.
 					if( File.Exists(keyPath) ){
-						File.Copy(keyPath, backupKeyPath);
+						File.Copy(keyPath, backupKeyPath, true);
 					}
 				
 					string pinfo 	= m_sd.pinfoPath();
@@ -669,9 +669,10 @@ namespace IxlaDex
 					MessageBox.Show("Error at backup SD !" + Environment.NewLine + "It seems that the Map folder of SD is corrupted.");
 					
 					Log.Instance().writeLog("backupSD(mydata) (failed), msg="+ex.ToString(), Log_Status.Fail);
+					return false;
 				}
 			}
-            
+			return true;
 
 		}
 
@@ -703,8 +704,8 @@ namespace IxlaDex
 						
 						// Backup runs only for removable devices and only after the package
 						// unpacked, so user data is saved before copyMapToSD deletes the old Map
-						// folder.
-						backupSD();
+						// folder. A failed backup stops the update there.
+						ans = backupSD();
 					}
 				}else{
 					//close(1.b), retry-able(1.b.i)

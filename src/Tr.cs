@@ -101,7 +101,7 @@ namespace IxlaDex
                 con += str.ToString();
                 con += Environment.NewLine;
             }
-            return con ;
+            return con.Substring(0, con.Length - Environment.NewLine.Length);
         }
 
         public void setLang(string lang)

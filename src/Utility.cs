@@ -620,8 +620,9 @@ namespace IxlaDex
             }
             catch (Exception )
             {
+                return false;
             }
-            return pkgVersionOnSd.Equals(pkgVersionOnWeb);
+            return pkgVersionOnSd != null && pkgVersionOnSd.Equals(pkgVersionOnWeb);
         }
 
  

@@ -81,7 +81,7 @@ namespace IxlaDex {
                             return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
                         });
 
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
                 if (webMethod.Equals("GET")) {
                     webRequest = (HttpWebRequest)WebRequest.Create(uri);
@@ -93,9 +93,9 @@ namespace IxlaDex {
                 } else if (webMethod.Equals("POST")) {
                     int idx = uri.LastIndexOf('?');
                     String strUri = uri.Substring(0, idx);
-                    String postMsg = uri.Substring(idx);
+                    String postMsg = uri.Substring(idx + 1);
                     byte[] postData = Encoding.ASCII.GetBytes(postMsg);
-                    webRequest = (HttpWebRequest)WebRequest.Create(uri);
+                    webRequest = (HttpWebRequest)WebRequest.Create(strUri);
                     setProxy(ref webRequest);
                     webRequest.Method = webMethod;
                     webRequest.ContentType = "application/x-www-form-urlencoded";
@@ -207,7 +207,7 @@ namespace IxlaDex {
         public bool saveLog(String server, String user, String msg, ref int errorNo) {
             String prefix = getHttpName(server);
             String uri = prefix + server + "/WEBAPI/KAP6?api=savelog" +
-                "&name=" + user + "&log=" + msg;
+                "&name=" + Uri.EscapeDataString(user) + "&log=" + Uri.EscapeDataString(msg);
             getWeb(uri, "POST", new My_CallBack(parseSaveLog), ref errorNo);
             return true;
         }
@@ -218,16 +218,16 @@ namespace IxlaDex {
         public String getMapCodesFromPkg() {
             String codes = "";
             try {
-                StreamReader sr = new StreamReader(pkgFileName());
-                int nLine = 1;
-                while (!sr.EndOfStream) {
-                    String strLine = sr.ReadLine();
-                    if (nLine++ != 1) {
-                        int loc = strLine.IndexOf("+");
-                        codes = codes + strLine.Substring(0, loc) + ",";
+                using (StreamReader sr = new StreamReader(pkgFileName())) {
+                    int nLine = 1;
+                    while (!sr.EndOfStream) {
+                        String strLine = sr.ReadLine();
+                        if (nLine++ != 1) {
+                            int loc = strLine.IndexOf("+");
+                            codes = codes + strLine.Substring(0, loc) + ",";
+                        }
                     }
                 }
-                sr.Close();
             } catch (Exception) {
             } 
             return codes;
@@ -237,18 +237,17 @@ namespace IxlaDex {
             bool ret = true;
             try {
                 StreamReader reader = new StreamReader(strm, System.Text.Encoding.ASCII);
-                FileStream writerSRT = new FileStream(m_newPackageLstFile, FileMode.Create, FileAccess.Write);
-                StreamWriter swSRT = new StreamWriter((Stream)writerSRT);
-                int nLine = 0;
-                while (!reader.EndOfStream) {
-                    String strLine = reader.ReadLine();
-                    if (nLine++ == 0) {
-                        m_mapVersion = strLine;
+                using (FileStream writerSRT = new FileStream(m_newPackageLstFile, FileMode.Create, FileAccess.Write))
+                using (StreamWriter swSRT = new StreamWriter((Stream)writerSRT)) {
+                    int nLine = 0;
+                    while (!reader.EndOfStream) {
+                        String strLine = reader.ReadLine();
+                        if (nLine++ == 0) {
+                            m_mapVersion = strLine;
+                        }
+                        swSRT.WriteLine(strLine);
                     }
-                    swSRT.WriteLine(strLine);
                 }
-                swSRT.Close();
-                writerSRT.Close();
                 reader.Close();
             } catch (Exception e) {
                 MessageBox.Show("parseGetPkgLst()" + e.ToString());
@@ -329,24 +328,25 @@ namespace IxlaDex {
                 File.Delete(strTempFile);
             }
             byte[] buffer = new byte[1024 * 40];
-            FileStream fs = File.OpenWrite(strTempFile);
+            using (FileStream fs = File.OpenWrite(strTempFile)) {
+                int bytesSize = 0;
+                m_downloadedLength = 0;
+                do {
+                    bytesSize = dataStream.Read(buffer, 0, buffer.Length);
+                    m_downloadedLength += bytesSize;
 
-            int bytesSize = 0;
-            m_downloadedLength = 0;
-            do {
-                bytesSize = dataStream.Read(buffer, 0, buffer.Length);
-                m_downloadedLength += bytesSize;
-
-                DriveInfo dInfo = new DriveInfo(Path.GetPathRoot(Path.GetFullPath(m_downloadPath)));
-                Double freeDiskSpace = dInfo.AvailableFreeSpace;
-                if (m_downloadedLength <= freeDiskSpace) {
-                    if (bytesSize > 0) {
-                        fs.Write(buffer, 0, bytesSize);
+                    DriveInfo dInfo = new DriveInfo(Path.GetPathRoot(Path.GetFullPath(m_downloadPath)));
+                    Double freeDiskSpace = dInfo.AvailableFreeSpace;
+                    if (m_downloadedLength <= freeDiskSpace) {
+                        if (bytesSize > 0) {
+                            fs.Write(buffer, 0, bytesSize);
+                        }
+                    } else {
+                        return false;
                     }
-                }
-                Thread.Sleep(1);
-            }   while (bytesSize > 0);
-            fs.Close();
+                    Thread.Sleep(1);
+                }   while (bytesSize > 0);
+            }
 
             if (File.Exists(m_downloadFile)) {
                 File.Delete(m_downloadFile);
@@ -440,6 +440,10 @@ namespace IxlaDex {
                     m_webWriter.Seek(downloadedLength, SeekOrigin.Begin);
 
                     m_response = (HttpWebResponse)webRequest.GetResponse();
+                    if (m_response.StatusCode != HttpStatusCode.PartialContent) {
+                        downloadedLength = 0;
+                        m_webWriter.SetLength(0);
+                    }
                     Log.Instance().writeLog("Redownload from position: " + downloadedLength, Log_Status.Info);
                 }
                 m_downloadedLength = downloadedLength;
@@ -460,7 +464,7 @@ namespace IxlaDex {
                         Log.Instance().writeLog("Available space of drive C:\\ is not enough = " + freeDiskSpace, Log_Status.Fail);
                         MessageBox.Show("Available space of drive C:\\ is not enough, size = " + freeDiskSpace + Environment.NewLine +
                             "   ==> Try again after making more free space at C:\\");
-                        break;
+                        return false;
                     }
                     Thread.Sleep(1);
                 }  while (bytesSize > 0);

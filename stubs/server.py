@@ -159,13 +159,14 @@ class Handler(BaseHTTPRequestHandler):
         self.route()
 
     def do_POST(self):
+        form = ""
         if self.headers.get("Transfer-Encoding"):
             self.close_connection = True         # body not read: answer, then hang up
         else:
             n = int(self.headers.get("Content-Length") or 0)
             if n:
-                self.rfile.read(n)
-        self.route()
+                form = self.rfile.read(n).decode("ascii", "replace")
+        self.route(form)
 
     def record(self, event, q, keys):
         line = time.strftime("%Y-%m-%dT%H:%M:%S") + " " + event + " " + \
@@ -174,14 +175,15 @@ class Handler(BaseHTTPRequestHandler):
             f.write(line)
 
     # ---- routing --------------------------------------------------------
-    def route(self):
+    def route(self, form=""):
+        """form: a POST's url-encoded body, read as the query is"""
         if self.path.startswith("/"):
             host = (self.headers.get("Host") or "").split(":")[0].lower()
             url = urlsplit(self.path)
         else:
             url = urlsplit(self.path)
             host = (url.hostname or "").lower()
-        path, q = url.path, parse_query(url.query)
+        path, q = url.path, parse_query(url.query + "&" + form)
         on_www = host in (WWW,) + LOCAL_HOSTS
         on_tool = host in (MAPTOOL,) + LOCAL_HOSTS
         if on_www and path == "/WEBAPI/KAP6":

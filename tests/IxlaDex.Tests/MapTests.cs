@@ -51,10 +51,13 @@ public class MapTests : FormTest
         File.WriteAllText(Path.Combine(card, "Polnav_gis", "MyData", "fav.txt"), "home");
         Open();
         BehindTheCheck(removable: true);
+        // the backup folder already holds this device's key, from an earlier run
+        string saved = Path.Combine((string)Sd("getBackupPath"), "Polnav_gis");
+        Directory.CreateDirectory(Path.Combine(saved, "Map"));
+        File.WriteAllText(Path.Combine(saved, "Map", id + ".key"), "old");
         Click("checkPage_nextBtn_Click_1");
         Assert.Equal(4, Tab);
-        string backup = Path.Combine(App, "sd_backup");
-        string saved = Path.Combine(Directory.GetDirectories(backup).Single(), "Polnav_gis");
+        saved = Path.Combine(Directory.GetDirectories(Path.Combine(App, "sd_backup")).Single(), "Polnav_gis");
         foreach (string f in new[] { "pinfo.txt", "Map/" + id + ".key", "Config/Preference.ini", "Default/Preference.ini", "MyData/fav.txt" })
         {
             Assert.True(File.Exists(Path.Combine(saved, f)), f);
@@ -68,6 +71,32 @@ public class MapTests : FormTest
         Assert.True(File.Exists(Path.Combine(card, "Polnav_gis", "Map", id + ".key")));
         Assert.True(File.Exists(Path.Combine(card, "Polnav_gis", "MyData", "fav.txt")));
         Assert.Equal(Tr_("TR_FINISH") + "|" + string.Format(Tr_("TR_CopyMapOK_SD"), Sd("getBackupPath")), Finish);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void MapOutOfDate_RemovableCard_BackupFails_KeepsTheOldMap(bool fullBackup)
+    {
+        SetSetting("Config.ini", "WINCE_SD", "full_sd_backup", fullBackup ? "1" : "0");
+        Card("removable");
+        string old = Read(Path.Combine(card, "Polnav_gis", "Map", "TWN.dat"));
+        string backup = Path.Combine(App, "sd_backup");
+        Directory.CreateDirectory(backup);
+        Assert.Equal("", Run("mount", "-t tmpfs -o ro,size=1m tmpfs \"" + backup + "\""));   // a write-protected backup drive
+        try
+        {
+            Open();
+            BehindTheCheck(removable: true);
+            Click("checkPage_nextBtn_Click_1");
+        }
+        finally
+        {
+            Run("umount", "\"" + backup + "\"");
+        }
+        Assert.Equal(6, Tab);
+        Assert.Equal(old, Read(Path.Combine(card, "Polnav_gis", "Map", "TWN.dat")));
+        Assert.Equal(!fullBackup, Messages.Contains("Error at backup SD !"));
     }
 
     [Fact]

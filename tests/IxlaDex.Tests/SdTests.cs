@@ -160,6 +160,10 @@ public class SdTests : FormTest
         Assert.Equal("MAP_OUT_DATE", validate(older, web, key));
         Assert.Equal("KEY_EXPIRED", validate(same, web, partKey));
         Assert.Equal("KEY_EXPIRED", validate(same, web, Path.Combine(dir, "none.key")));
+        // a missing or empty package list matches nothing
+        Assert.True(IxlaDex.Utility.Instance.isMapOutOfDate(same, web));
+        Assert.False(IxlaDex.Utility.Instance.isMapOutOfDate(Path.Combine(dir, "none.lst"), Path.Combine(dir, "none2.lst")));
+        Assert.False(IxlaDex.Utility.Instance.isMapOutOfDate(file("empty.lst", ""), web));
         // 817C and 827C models compare the seven characters after the first comma only
         Sd("setModel", "X817C");
         Assert.Equal("MAP_IS_UPDATE", validate(older, web, key));

@@ -46,7 +46,7 @@ public class StartTests : FormTest
     [Fact]
     public void Tr_BreaksLinesAtBars_AndGivesAnUnknownLabelBack()
     {
-        Assert.Equal("a" + Environment.NewLine + "b" + Environment.NewLine, Tr.Instance.section("a|b"));
+        Assert.Equal("a" + Environment.NewLine + "b", Tr.Instance.section("a|b"));
         Assert.Equal("TR_NoSuchText", Tr.Instance.text("TR_NoSuchText"));
         Assert.Equal(Tr.Instance.text("TR_BuyOnline"), Tr.Instance.text("TR_BuyOnLine"));
     }

@@ -52,11 +52,13 @@ public class WelcomeTests : FormTest
         Assert.Equal("", Messages);
     }
 
-    [Fact]
-    public void WelcomeStart_ServedConfigWithoutSystem_IsRefusedWithAWarning()
+    [Theory]
+    [InlineData("[OTHER]\ntool_location=papaya4\n")]
+    [InlineData("")]
+    public void WelcomeStart_ServedConfigWithoutSystem_IsRefusedWithAWarning(string text)
     {
         string served = Path.Combine(App, "served.ini");
-        File.WriteAllText(served, "[OTHER]\ntool_location=papaya4\n");
+        File.WriteAllText(served, text);
         string config = Read(Path.Combine(App, "Config", "Config.ini"));
         StartServer("--config \"" + served + "\"");
         Open();
