@@ -1,7 +1,4 @@
-using System.Windows;
-using WindowsFormsApplication1.Properties;
-
-namespace WindowsFormsApplication1.Properties
+namespace IxlaDex.Properties
 {
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10.0.0.0")]
@@ -16,20 +13,6 @@ namespace WindowsFormsApplication1.Properties
             {
                 return defaultInstance;
             }
-        }
-    }
-}
-
-namespace IxlaDex
-{
-    static class Program
-    {
-        [System.STAThread]
-        static void Main()
-        {
-            System.Windows.Forms.Application.EnableVisualStyles();
-            System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
-            System.Windows.Forms.Application.Run(new Form1());
         }
     }
 }
