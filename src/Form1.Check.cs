@@ -519,7 +519,7 @@ namespace IxlaDex
                         }
                     }
                 }
-                m_sd.setMapState((int)map_status);
+                m_sd.setMapState(map_status);
                 switch (map_status)
                 {
                     //check result
@@ -531,21 +531,21 @@ namespace IxlaDex
                     case MAP_STATUS.MAP_IS_UPDATE:
                         {
                             Log.Instance().writeLog("MAP_STATUS: MAP_IS_UPDATE", Log_Status.Info);
-                            setCheckPageHighlight(1);
+                            setCheckPageHighlight(MAP_STATUS.MAP_IS_UPDATE);
 
                             break;
                         }
                     case MAP_STATUS.MAP_OUT_DATE:
                         {
                             Log.Instance().writeLog("MAP_STATUS: MAP_OUT_DATE", Log_Status.Info);
-                            setCheckPageHighlight(2);
+                            setCheckPageHighlight(MAP_STATUS.MAP_OUT_DATE);
 
                             break;
                         }
                     case MAP_STATUS.KEY_EXPIRED:
                         {
                             Log.Instance().writeLog("MAP_STATUS: KEY_EXPIRED", Log_Status.Info);
-                            setCheckPageHighlight(3);
+                            setCheckPageHighlight(MAP_STATUS.KEY_EXPIRED);
                             break;
                         }
                     default:
@@ -558,14 +558,14 @@ namespace IxlaDex
             {
                 if (ans)
                 {
-                    tabControl1.SelectedIndex = 2;
+                    tabControl1.SelectedIndex = (int)Page.CHECKPAGE;
                 }
                 else
                 {
                     if (m_sd.getModel().Length == 0 || m_sd.getDeviceId().Length == 0)
                     {
-                        setCheckPageHighlight(0);
-                        tabControl1.SelectedIndex = 2;
+                        setCheckPageHighlight(MAP_STATUS.EMPTY);
+                        tabControl1.SelectedIndex = (int)Page.CHECKPAGE;
                     }
                 }
             };
@@ -581,7 +581,7 @@ namespace IxlaDex
                 Action action = () =>
                 {
                     ans = showDownloadForm(m_downloadMapUri, m_sd.getModel());
-                    tabControl1.SelectedIndex = 3;
+                    tabControl1.SelectedIndex = (int)Page.KEYPAGE;
                 };
                 this.BeginInvoke(action);
 
@@ -641,11 +641,11 @@ namespace IxlaDex
             thdDlInfo.Join();
             if (m_errorNo < 0)
             {
-                new MsgDialog("Warning", Tr.Instance.text("TR_NetworkError"), 0)
+                new MsgDialog("Warning", Tr.Instance.text("TR_NetworkError"), MsgType.WARNING)
                 {
                     Owner = this
                 }.ShowDialog();
-                tabControl1.SelectedIndex = 6;
+                tabControl1.SelectedIndex = (int)Page.FAILED_PAGE;
             }
             this.Cursor = Cursors.Default;
         }
@@ -785,11 +785,11 @@ namespace IxlaDex
                 {
                     if (m_toolType == ToolType.ANDROID_2STEP)
                     {
-                        tabControl1.SelectedIndex = 5;//tabPage_Flash2;
+                        tabControl1.SelectedIndex = (int)Page.FLASH2_PAGE;
                     }
                     if ((ToolType.FLASH_4STEP == m_toolType) || (ToolType.REMOVABLE == m_toolType))
                     {
-                        tabControl1.SelectedIndex = 1;//tabPage_selectSD;
+                        tabControl1.SelectedIndex = (int)Page.FLASHPAGE;
                     }
                 }
             };
@@ -875,7 +875,7 @@ namespace IxlaDex
 
             if (m_errorNo < 0)
             {
-                new MsgDialog("Warning", Tr.Instance.text("TR_NetworkError"), 0)
+                new MsgDialog("Warning", Tr.Instance.text("TR_NetworkError"), MsgType.WARNING)
                 {
                     Owner = this
                 }.ShowDialog();
@@ -1017,7 +1017,7 @@ namespace IxlaDex
                 model_rule = m_web.getModelRule(m_server, m_sd.getModel(), ref m_errorNo);
                 if (model_rule.Length == 0)
                 {
-                    new MsgDialog("Warning", "Unknown Model: " + m_sd.getModel(), 1)
+                    new MsgDialog("Warning", "Unknown Model: " + m_sd.getModel(), MsgType.ERROR)
                     {
                         Owner = this
                     }.ShowDialog();
@@ -1109,24 +1109,24 @@ namespace IxlaDex
         private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.Cursor = Cursors.Default;
-            switch (tabControl1.SelectedIndex)
+            switch ((Page)tabControl1.SelectedIndex)
             {
-                case 1:
+                case Page.FLASHPAGE:
                     init_tabPage_flash();
                     break;
-                case 2:
+                case Page.CHECKPAGE:
                     init_tabPage_check();
                     break;
-                case 3:
+                case Page.KEYPAGE:
                     init_tabPage_key();
                     break;
-                case 4:
+                case Page.COPYPAGE:
                     init_tabPage_copy();
                     break;
-                case 5:
+                case Page.FLASH2_PAGE:
                     init_tabPage_flash2();
                     break;
-                case 6:
+                case Page.FAILED_PAGE:
                     init_tabPage_failed();
                     break;
                 default:

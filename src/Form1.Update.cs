@@ -63,8 +63,8 @@ namespace IxlaDex
 			// Next is enabled only for map states 2 and 3, the two cases the next-button handler
 			// acts on.
 			switch( m_sd.getMapState() ){
-				case 2:				//遇 1.5.3 - 升級地圖
-				case 3:				//遇 1.5.4 - 減版地圖
+				case MAP_STATUS.MAP_OUT_DATE:	//升級地圖
+				case MAP_STATUS.KEY_EXPIRED:	//減版地圖
 					checkPage_nextBtn.Enabled = true;
 					break;
 			}
@@ -75,7 +75,7 @@ namespace IxlaDex
 				string pinfoPath = m_sd.pinfoPath();
 				
 				if( !File.Exists(pinfoPath) ){
-					new MsgDialog("Warning", "File not found: " + Environment.NewLine + pinfoPath, 1){
+					new MsgDialog("Warning", "File not found: " + Environment.NewLine + pinfoPath, MsgType.ERROR){
 						Owner = this
 					}.ShowDialog();
 				}
@@ -180,7 +180,7 @@ namespace IxlaDex
 				string downloadType = "key";
 				// Map state 2 is logged as a map download. Every other state is logged as a key
 				// download.
-				if( m_sd.getMapState() == 2 ){
+				if( m_sd.getMapState() == MAP_STATUS.MAP_OUT_DATE ){
 					downloadType 	= "map";
 				}
 				
@@ -432,23 +432,23 @@ namespace IxlaDex
 		/// All four panels are reset to the grey state first, so at most one is highlighted. Values
 		/// outside 0–3 leave all grey.
 		/// </summary>
-		private void setCheckPageHighlight(int item){
+		private void setCheckPageHighlight(MAP_STATUS item){
 			selectCheckPageMsgColor(checkPage_noBananaPanel, 	checkPage_noBananaLabel, 	false);
 			selectCheckPageMsgColor(checkPage_noUpdatePanel, 	checkPage_noUpdateLabel, 	false);
 			selectCheckPageMsgColor(checkPage_mapUpdatePanel, 	checkPage_mapUpdateLabel, 	false);
 			selectCheckPageMsgColor(checkPage_keyUpdatePanel, 	checkPage_keyUpdateLabel,	false);
 			
 			switch(item){
-				case 0:
+				case MAP_STATUS.EMPTY:
 					selectCheckPageMsgColor(checkPage_noBananaPanel, 	checkPage_noBananaLabel, 	true);
 					break;
-				case 1:
+				case MAP_STATUS.MAP_IS_UPDATE:
 					selectCheckPageMsgColor(checkPage_noUpdatePanel, 	checkPage_noUpdateLabel, 	true);
 					break;
-				case 2:
+				case MAP_STATUS.MAP_OUT_DATE:
 					selectCheckPageMsgColor(checkPage_mapUpdatePanel, 	checkPage_mapUpdateLabel, 	true);
 					break;
-				case 3:
+				case MAP_STATUS.KEY_EXPIRED:
 					selectCheckPageMsgColor(checkPage_keyUpdatePanel, 	checkPage_keyUpdateLabel, 	true);
 					break;
 			}
@@ -732,10 +732,10 @@ namespace IxlaDex
 			// tab 4 on success or tab 6 on any failure. State 3 only downloads, then moves to tab
 			// 3.
 			switch( m_sd.getMapState() ){
-				case 0:		//沒插 SD卡 - 插啦!
-				case 1:		//遇 1.2   - 啥也不能做...
+				case MAP_STATUS.EMPTY:			//沒插 SD卡 - 插啦!
+				case MAP_STATUS.MAP_IS_UPDATE:	//啥也不能做...
 					break;
-				case 2:		//遇 1.5.3 - 升級地圖
+				case MAP_STATUS.MAP_OUT_DATE:	//升級地圖
 					next 	= showDownloadForm(m_downloadMapUri, m_sd.getModel());					
 					if(next){
 						next = copyMapToSD();
@@ -746,18 +746,18 @@ namespace IxlaDex
 					}
 					
 					if(next){
-						tabControl1.SelectedIndex = 4;
+						tabControl1.SelectedIndex = (int)Page.COPYPAGE;
 					}else{
-						tabControl1.SelectedIndex = 6;
+						tabControl1.SelectedIndex = (int)Page.FAILED_PAGE;
 					}
 					
 					break;
-				case 3:		//遇 1.5.4 - 減版地圖
+				case MAP_STATUS.KEY_EXPIRED:	//減版地圖
 					next 	= showDownloadForm(m_downloadMapUri, m_sd.getModel());					
 					if( next ){
-						tabControl1.SelectedIndex = 3;
+						tabControl1.SelectedIndex = (int)Page.KEYPAGE;
 					}else{
-						tabControl1.SelectedIndex = 6;
+						tabControl1.SelectedIndex = (int)Page.FAILED_PAGE;
 					}
 					break;
 			}
@@ -929,9 +929,9 @@ namespace IxlaDex
 		private void showGetKeyResult(int ret)
 		{
 			if( ret > 0 ){
-				tabControl1.SelectedIndex = copyMapToSD() ? 4 : 6;
+				tabControl1.SelectedIndex = copyMapToSD() ? (int)Page.COPYPAGE : (int)Page.FAILED_PAGE;
 			}else{
-				new MsgDialog("Warning", Tr.Instance.text(m_errorNo < 0 ? "TR_NetworkError" : "TR_SC_Incorrect"), 0){
+				new MsgDialog("Warning", Tr.Instance.text(m_errorNo < 0 ? "TR_NetworkError" : "TR_SC_Incorrect"), MsgType.WARNING){
 					Owner = this
 				}.ShowDialog();
 			}
@@ -954,7 +954,7 @@ namespace IxlaDex
 		
 		void button_failedPage_tryAgain_Click(object sender, EventArgs e)
 		{
-			tabControl1.SelectedIndex = 0;
+			tabControl1.SelectedIndex = (int)Page.WELCOMEPAGE;
 		}
 		
 		// The card that the SD page names is the one m_sd reads; Start follows the card in and out.
@@ -989,7 +989,7 @@ namespace IxlaDex
 		{
 			string deviceId = Flash2Page_deviceId.Text.Trim();
 			if( !Utility.Instance.checkDeviceIdFormat(deviceId) ){
-				new MsgDialog("Warning", "Incorrect device id: " + deviceId, 0){
+				new MsgDialog("Warning", "Incorrect device id: " + deviceId, MsgType.WARNING){
 					Owner = this
 				}.ShowDialog();
 				return;

@@ -4,12 +4,12 @@ using System.Windows.Forms;
 
 namespace IxlaDex
 {
-    // A small modal message: a title, the text and OK; type is a MsgType (WARNING, ERROR, NOTIFY).
+    // A small modal message: a title, the text and OK; an ERROR shows its text in red.
     public class MsgDialog : Form
     {
         internal Label label_msg = new Label();
 
-        public MsgDialog(string title, string text, int type)
+        internal MsgDialog(string title, string text, MsgType type)
         {
             Text = title;
             StartPosition = FormStartPosition.CenterParent;
@@ -18,7 +18,7 @@ namespace IxlaDex
             MinimizeBox = false;
             ClientSize = new Size(420, 170);
             label_msg.Text = text;
-            label_msg.ForeColor = ((MsgType)type == MsgType.ERROR) ? Color.Red : Color.Black;
+            label_msg.ForeColor = (type == MsgType.ERROR) ? Color.Red : Color.Black;
             label_msg.SetBounds(15, 15, 390, 100);
             Button ok = new Button();
             ok.Text = "OK";

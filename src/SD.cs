@@ -18,7 +18,7 @@ namespace IxlaDex
         private string m_deviceId = "";
         private string m_uuid = "";
         private string m_fud = "";
-        private int m_mapState = 0;
+        private MAP_STATUS m_mapState = MAP_STATUS.EMPTY;
         private string m_backupPath = "";
 
         public void setDrive(string drive)
@@ -56,7 +56,7 @@ namespace IxlaDex
             m_deviceId = "";
             m_uuid = "";
             m_fud = "";
-            m_mapState = 0;
+            m_mapState = MAP_STATUS.EMPTY;
             m_backupPath = "";
         }
 
@@ -196,12 +196,12 @@ namespace IxlaDex
             }
         }
 
-        public void setMapState(int state)
+        public void setMapState(MAP_STATUS state)
         {
             m_mapState = state;
         }
 
-        public int getMapState()
+        public MAP_STATUS getMapState()
         {
             return m_mapState;
         }

@@ -105,7 +105,7 @@ public class MapTests : FormTest
         Card("carpc");
         Open();
         BehindTheCheck();
-        Sd("setMapState", 3);
+        Sd("setMapState", Enum.Parse(typeof(Form1).Assembly.GetType("IxlaDex.MAP_STATUS"), "KEY_EXPIRED"));
         Click("checkPage_nextBtn_Click_1");
         Assert.Equal(3, Tab);
         Assert.True(File.Exists(Path.Combine(App, "pkg", "PN700", "Polnav6", "Map", "TWN.dat")));
