@@ -305,7 +305,7 @@ namespace IxlaDex
                 {
                     if (Utility.Instance.isRemovable(fileDialog.SelectedPath))
                     {
-                        string drive = Utility.Instance.getSectorName(fileDialog.SelectedPath);
+                        string drive = Utility.Instance.getDriveName(fileDialog.SelectedPath);
                         if (!Utility.Instance.removableIsReadOnly(drive))
                         {
                             FlashPage_SDSelect.Text = drive;
@@ -690,8 +690,7 @@ namespace IxlaDex
 
         private bool downloadConfig(string dl_file)
         {
-            bool ans = m_web.downloadConfig(Utility.Instance.getToolServer(m_server) + "/Config.ini", dl_file, ref m_errorNo);
-            return ans;
+            return m_web.downloadConfig(Utility.Instance.getToolServer(m_server) + "/Config.ini", dl_file, ref m_errorNo);
         }
         #endregion
 

@@ -464,7 +464,7 @@ namespace IxlaDex
             this.checkPage_nextBtn.Size = new System.Drawing.Size(120, 35);
             this.checkPage_nextBtn.TabIndex = 0;
             this.checkPage_nextBtn.Text = "Next";
-            this.checkPage_nextBtn.Click += new System.EventHandler(this.checkPage_nextBtn_Click_1);
+            this.checkPage_nextBtn.Click += new System.EventHandler(this.checkPage_nextBtn_Click);
             // tabPage_keyPage
             this.tabPage_keyPage.BackColor = System.Drawing.Color.White;
             this.tabPage_keyPage.Controls.Add(this.label1_keyBanner);

@@ -164,7 +164,7 @@ namespace IxlaDex
 		private void showCopyMapResult( bool success ){
 			// The finish banner grows from the 12-point font set in init_tabPage_copy to 32 points
 			// once the result is known.
-			label_finishBanner.Font = new Font("Microsoft JhengHei", 32, System.Drawing.FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			label_finishBanner.Font = new Font("Microsoft JhengHei", 32, System.Drawing.FontStyle.Regular, GraphicsUnit.Point, 0);
 			
 			if( success ){
 				if( ToolType.REMOVABLE == m_toolType ){
@@ -227,7 +227,7 @@ namespace IxlaDex
 			copyPage_updateLabel.Visible = false;
 			
 			label_finishBanner.Text 		= Tr.Instance.text("TR_CopyMapLabel");
-			label_finishBanner.Font 		= new Font("Microsoft JhengHei", 12, System.Drawing.FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			label_finishBanner.Font 		= new Font("Microsoft JhengHei", 12, System.Drawing.FontStyle.Regular, GraphicsUnit.Point, 0);
 			
 			copyPage_updateLabel.Visible 	= true;
 			
@@ -487,7 +487,7 @@ namespace IxlaDex
 			m_result = false;
 			
 			DelForm	 		delForm 		= new DelForm(src);
-			delForm.Owner 					= (Form1)this;
+			delForm.Owner 					= this;
 			delForm.setTitle("Delete old map from SD/USB");
 			
 			delForm.ShowDialog();
@@ -724,7 +724,7 @@ namespace IxlaDex
 			return ans;
 		}
 
-		private void checkPage_nextBtn_Click_1(object sender, EventArgs e)
+		private void checkPage_nextBtn_Click(object sender, EventArgs e)
 		{
 			bool next = false;
 			

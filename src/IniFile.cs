@@ -28,7 +28,7 @@ namespace IxlaDex
         {
             int ch = 10240;
             StringBuilder temp = new StringBuilder(ch);
-            int i = GetPrivateProfileString(Section, Key, "", temp, ch, m_file);
+            GetPrivateProfileString(Section, Key, "", temp, ch, m_file);
 
             return temp.ToString();
         }

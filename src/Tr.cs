@@ -12,13 +12,13 @@ namespace IxlaDex
         {
             get
             {
-                if (m_singletonUtility == null)
+                if (m_singletonTr == null)
                 {
                     Tr.ms_threadMutex.WaitOne();
-                    m_singletonUtility = new Tr();
+                    m_singletonTr = new Tr();
                     Tr.ms_threadMutex.ReleaseMutex();
                 }
-                return m_singletonUtility;
+                return m_singletonTr;
             }
         }
 
@@ -95,10 +95,10 @@ namespace IxlaDex
                 return content;
             }
             string con = "";
-            string[] demilted = content.Split(new char[] { '|' });
-            foreach (string str in demilted)
+            string[] delimited = content.Split(new char[] { '|' });
+            foreach (string str in delimited)
             {
-                con += str.ToString();
+                con += str;
                 con += Environment.NewLine;
             }
             return con.Substring(0, con.Length - Environment.NewLine.Length);
@@ -114,7 +114,7 @@ namespace IxlaDex
             return m_lang;
         }
 
-        private static volatile Tr m_singletonUtility = null;
+        private static volatile Tr m_singletonTr = null;
         private static System.Threading.Mutex ms_threadMutex = new System.Threading.Mutex();
     }
 }

@@ -136,9 +136,7 @@ namespace IxlaDex
 
         public string getPkgServer(string server)
         {
-            string newsSvr = "http://maptool.mapupdate.example/packagelst";
-
-            return newsSvr;
+            return "http://maptool.mapupdate.example/packagelst";
         }
 
 
@@ -321,9 +319,9 @@ namespace IxlaDex
 
 
 
-        public bool isRemovable(string sector)
+        public bool isRemovable(string path)
         {
-            DriveInfo drive = new DriveInfo(sector);
+            DriveInfo drive = new DriveInfo(path);
             if (drive.DriveType == DriveType.Removable)
             {
                 return true;
@@ -331,18 +329,18 @@ namespace IxlaDex
             return false;
         }
 
-        public bool removableIsReadOnly(string sector)
+        public bool removableIsReadOnly(string drive)
         {
             bool lock_switch = false ;
 
             try
             {
-                FileStream fs = new FileStream(sector + "\\aa.txt", FileMode.Create, FileAccess.Write);
+                FileStream fs = new FileStream(drive + "\\aa.txt", FileMode.Create, FileAccess.Write);
                 fs.Close();
                 System.Threading.Thread.Sleep(15);
-                if (File.Exists(sector + "\\aa.txt"))
+                if (File.Exists(drive + "\\aa.txt"))
                 {
-                    File.Delete(sector + "\\aa.txt");
+                    File.Delete(drive + "\\aa.txt");
                 }
                 lock_switch = false;
             }
@@ -365,7 +363,7 @@ namespace IxlaDex
             return lock_switch;
         }
 
-        public string getSectorName(string dirPath)
+        public string getDriveName(string dirPath)
         {
             string[] info = dirPath.Split(new char[] { ':' });
             return info[0] + ":\\";
@@ -860,8 +858,7 @@ namespace IxlaDex
         private string CleanifyBrowserPath(string p)
         {
             string[] urlArray = p.Split(new char[] { '"' });
-            string urlString = urlArray[1];
-            return urlString;
+            return urlArray[1];
         }
 
         public string GetDefaultBrowserPath()

@@ -201,8 +201,7 @@ namespace IxlaDex {
             return m_quota;
         }
         private bool parseSaveLog(Stream strm) {
-            bool ret = false;
-            return ret;
+            return false;
         }
         public bool saveLog(String server, String user, String msg, ref int errorNo) {
             String prefix = getHttpName(server);
@@ -238,7 +237,7 @@ namespace IxlaDex {
             try {
                 StreamReader reader = new StreamReader(strm, System.Text.Encoding.ASCII);
                 using (FileStream writerSRT = new FileStream(m_newPackageLstFile, FileMode.Create, FileAccess.Write))
-                using (StreamWriter swSRT = new StreamWriter((Stream)writerSRT)) {
+                using (StreamWriter swSRT = new StreamWriter(writerSRT)) {
                     int nLine = 0;
                     while (!reader.EndOfStream) {
                         String strLine = reader.ReadLine();
@@ -620,7 +619,7 @@ namespace IxlaDex {
             try {
                 StreamReader reader = new StreamReader(strm, System.Text.Encoding.ASCII);
                 FileStream writerSRT = new FileStream(m_dlConfigFile, FileMode.Create, FileAccess.Write);
-                StreamWriter swSRT = new StreamWriter((Stream)writerSRT);
+                StreamWriter swSRT = new StreamWriter(writerSRT);
                 while (!reader.EndOfStream) {
                     String strLine = reader.ReadLine();
                     swSRT.WriteLine(strLine);
@@ -714,9 +713,8 @@ namespace IxlaDex {
             Log.Instance().writeLog("getToolServer(): result=" + m_toolUri, Log_Status.Info);
             return m_toolUri;
         }
-        private bool parserReportError(Stream strm) {
-            bool ret = true;
-            return ret;
+        private bool parseReportError(Stream strm) {
+            return true;
         }
         public void reportError(String server, String toolName, String msg, ref int errorNo) {
             String prefix = getHttpName(server);
@@ -724,7 +722,7 @@ namespace IxlaDex {
             String uri = prefix + server + "/WEBAPI/KAP6?api=error_report" +
                  "&tool=" + toolName +
                  "&msg=" + msg;
-            getWeb(uri, "GET", new My_CallBack(parserReportError), ref errorNo);
+            getWeb(uri, "GET", new My_CallBack(parseReportError), ref errorNo);
         }
 
         private bool parseWarrantyByFud(Stream strm) {

@@ -27,7 +27,7 @@ public class MapTests : FormTest
         string id = Card("carpc");
         Open();
         BehindTheCheck();
-        Click("checkPage_nextBtn_Click_1");
+        Click("checkPage_nextBtn_Click");
         Assert.Equal(4, Tab);
         Assert.True(File.Exists(Path.Combine(App, "pkg", "PN700", "Polnav6", "package.lst")));
         Assert.Equal(File.ReadAllText(Served("PN700", "Polnav6/package.lst")), Read(Path.Combine(card, "Polnav6", "package.lst")));
@@ -55,7 +55,7 @@ public class MapTests : FormTest
         string saved = Path.Combine((string)Sd("getBackupPath"), "Polnav_gis");
         Directory.CreateDirectory(Path.Combine(saved, "Map"));
         File.WriteAllText(Path.Combine(saved, "Map", id + ".key"), "old");
-        Click("checkPage_nextBtn_Click_1");
+        Click("checkPage_nextBtn_Click");
         Assert.Equal(4, Tab);
         saved = Path.Combine(Directory.GetDirectories(Path.Combine(App, "sd_backup")).Single(), "Polnav_gis");
         foreach (string f in new[] { "pinfo.txt", "Map/" + id + ".key", "Config/Preference.ini", "Default/Preference.ini", "MyData/fav.txt" })
@@ -88,7 +88,7 @@ public class MapTests : FormTest
         {
             Open();
             BehindTheCheck(removable: true);
-            Click("checkPage_nextBtn_Click_1");
+            Click("checkPage_nextBtn_Click");
         }
         finally
         {
@@ -106,7 +106,7 @@ public class MapTests : FormTest
         Open();
         BehindTheCheck();
         Sd("setMapState", Enum.Parse(typeof(Form1).Assembly.GetType("IxlaDex.MAP_STATUS"), "KEY_EXPIRED"));
-        Click("checkPage_nextBtn_Click_1");
+        Click("checkPage_nextBtn_Click");
         Assert.Equal(3, Tab);
         Assert.True(File.Exists(Path.Combine(App, "pkg", "PN700", "Polnav6", "Map", "TWN.dat")));
         Assert.False(Directory.Exists(Path.Combine(card, "Polnav6")));
@@ -121,7 +121,7 @@ public class MapTests : FormTest
         Open();
         BehindTheCheck();
         Set("m_downloadMapUri", uri);
-        Click("checkPage_nextBtn_Click_1");
+        Click("checkPage_nextBtn_Click");
         Assert.Equal(6, Tab);
         Assert.Contains(message, Messages);
         Assert.Equal(Tr_("TR_CopyMapFail"), Get<Label>("label_failedPage_status").Text);
