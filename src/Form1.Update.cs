@@ -197,7 +197,7 @@ namespace IxlaDex
 					// On failure the message names the unpacked package folder and the backup path
 					// so the user can restore by hand. The same text is appended to recover.txt.
 					string message 				= string.Format(template, 
-					                                           Utility.Instance.getPkgRootPath() + "\\" + m_sd.getModel(),  	// 1.C
+					                                           Utility.Instance.getPkgRootPath() + "\\" + m_sd.getModel(),
 					                                            m_sd.getBackupPath() );
 					copyPage_updateLabel.Text	= message;
 					
@@ -708,7 +708,6 @@ namespace IxlaDex
 						ans = backupSD();
 					}
 				}else{
-					//close(1.b), retry-able(1.b.i)
 					Log.Instance().writeLog("Failed: decompress the downloaded file: "+rarPath, Log_Status.Fail);
 					MessageBox.Show(	"Failed to decompress the downloaded file: " + rarPath + Environment.NewLine + 
 					                	"Please delete the file: "                   + rarPath + Environment.NewLine +
@@ -764,7 +763,7 @@ namespace IxlaDex
 			
 		}
 		
-		private bool keyForFudDevice(){ //1.5.3.2
+		private bool keyForFudDevice(){
 			//開始自動以 USB_ID 拿 KEY
 
 			if( !m_modelWarrantyByFud ) {
@@ -800,7 +799,7 @@ namespace IxlaDex
 					// Falls back to a recursive search and takes the result only when exactly one
 					// package.lst is found.
 					if( !File.Exists(pkg_lst) ){
-						// 1.[C] -- search under this folder...
+						// search under this folder...
 					    string [] files = Directory.GetFiles(Utility.Instance.getPkgRootPath() + "\\" + m_sd.getModel(), "package.lst", SearchOption.AllDirectories);
 						if( files.Length == 1 ){
 							pkg_lst = files[0];

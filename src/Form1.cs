@@ -43,11 +43,6 @@ namespace IxlaDex
         private System.Windows.Forms.TabPage tabPage_keyPage;
         private System.Windows.Forms.Button keyPage_buySCIDBtn;
         private System.Windows.Forms.GroupBox keyPage_SCIDGroup;
-        /// <summary>
-        /// The five code boxes are internal rather than private, so other classes in the same
-        /// assembly can read or set them directly. The labels between them separate the five parts
-        /// of the code.
-        /// </summary>
         internal System.Windows.Forms.TextBox keyPage_textBoxSC5;
         internal System.Windows.Forms.TextBox keyPage_textBoxSC4;
         private System.Windows.Forms.Label keyPage_textBoxPot4;
@@ -92,10 +87,6 @@ namespace IxlaDex
         private System.Windows.Forms.Button button_failedPage_close;
         private System.Windows.Forms.Button button_failedPage_tryAgain;
         private System.Windows.Forms.Button FlashPage_SDSelectBrowser;
-        /// <summary>
-        /// A Windows Forms Timer raises Tick on the UI thread, so its handler can touch these
-        /// controls without marshalling. It can also be delayed while that thread is busy.
-        /// </summary>
         private System.Windows.Forms.Timer timer_sd_detect;
         private System.Windows.Forms.GroupBox checkPage_warrantyGroup;
         private System.Windows.Forms.TextBox checkPage_textBoxWarranty;
@@ -127,16 +118,10 @@ namespace IxlaDex
         /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
         protected override void Dispose(bool disposing)
         {
-            // The components container is null when the form holds no component that needs it, so
-            // the check guards against a null dereference during disposal.
             if (disposing && (components != null))
             {
-                // Only managed components are released here, and only when disposing is true; on
-                // the finalizer path managed objects must not be touched.
                 components.Dispose();
             }
-            // This runs on both paths and after the container is released, so the Form base class
-            // always does its own cleanup, including its child controls and window handle.
             base.Dispose(disposing);
         }
 
