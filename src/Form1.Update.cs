@@ -134,9 +134,7 @@ namespace IxlaDex
 			
 			label_failBanner.Text 		= Tr.Instance.text("TR_FAILED");
 			
-			string content 				= Tr.Instance.text("TR_CopyMapFail");
-			
-			label_failedPage_status.Text = content;
+			label_failedPage_status.Text = Tr.Instance.text("TR_CopyMapFail");
 			label_failedPage_status.TextAlign = 
 					ContentAlignment.MiddleLeft;
 		}
@@ -149,8 +147,7 @@ namespace IxlaDex
 		   try {
 		          using (FileStream stream = new FileStream(path, FileMode.Append, FileAccess.Write))
 		          using (StreamWriter sw = new StreamWriter(stream)) {
-		             String s = "[ " + DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + " ]";
-		             sw.WriteLine(s);
+		             sw.WriteLine("[ " + DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + " ]");
 		             sw.WriteLine("Device Information: model="+m_sd.getModel()+", device_id="+m_sd.getDeviceId());
 		             
 		             sw.WriteLine(content);
