@@ -19,7 +19,7 @@ with_display() {  # a virtual display (Xvfb) when there is none
     if [ -z "${DISPLAY:-}" ]; then
         local n=90
         while [ -e /tmp/.X11-unix/X$n ] || [ -e /tmp/.X$n-lock ]; do n=$((n + 1)); done
-        Xvfb :$n -screen 0 1280x1024x24 -nolisten tcp -ac >xvfb.log 2>&1 & local xvfb=$!
+        Xvfb :$n -screen 0 1280x1024x24 -nolisten tcp -noreset -ac >xvfb.log 2>&1 & local xvfb=$!
         python3 - $n <<'PY' || { echo "Xvfb :$n did not start" >&2; cat xvfb.log >&2; }
 import socket, sys, time  # wait until the X server accepts a client
 for _ in range(200):
